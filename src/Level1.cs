@@ -1,0 +1,86 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class Level1 : MonoBehaviour
+{
+		public GameObject playerGameObject;
+		public GameObject initialPositionOfPlayer;
+		public GameObject[] objectives;
+		int objectiveIndex;
+		public GameObject DialogueGameObject;
+		public GameObject gameControllerGameObject;
+		GameObject timerBackGroundImage;
+
+		// Use this for initialization
+		void Start ()
+		{
+				deAssigningWeapons ();
+				GameObject.FindGameObjectWithTag ("TBG").gameObject.SetActive (false);
+				gameControllerGameObject = GameObject.FindGameObjectWithTag ("GC");
+
+
+				DialogueGameObject = GameObject.FindGameObjectWithTag ("MessageDialogue");
+
+				objectives [objectiveIndex].SetActive (true);
+				DialogueGameObject.gameObject.GetComponent<brefingText> ().StartTyping (111111);
+				assigningPlayerPosition ();
+				
+
+		}
+		/// <summary>
+		/// Assigning  player  position
+		/// </summary>
+		void assigningPlayerPosition ()
+		{
+				playerGameObject = GameObject.Find ("FPS Player");
+				playerGameObject.transform.position = initialPositionOfPlayer.transform.position;
+		}
+
+
+
+		void deAssigningWeapons ()
+		{
+				PlayerPrefs.SetInt ("UnlockWeaponNo1", 1);
+				PlayerPrefs.SetInt ("UnlockWeaponNo2", 0);
+		}
+
+
+
+		void AsigningWeapons ()
+		{
+				PlayerPrefs.SetInt ("UnlockWeaponNo1", 1);
+				PlayerPrefs.SetInt ("UnlockWeaponNo2", 1);
+	
+		}
+
+		public void UpdateObjective ()
+		{
+				objectives [objectiveIndex].SetActive (false);
+
+				DialogueGameObject.gameObject.GetComponent<brefingText> ().StartTyping (111110);
+
+				if (objectiveIndex < objectives.Length - 1) {
+
+						objectiveIndex++;
+	
+				} else {
+
+						AsigningWeapons ();
+
+			
+						gameControllerGameObject.gameObject.GetComponent<GameController> ().ShowGameWinDialogue ();
+				}
+				objectives [objectiveIndex].SetActive (true);
+		}
+
+		public void levelFailed ()
+		{
+				GameObject.FindGameObjectWithTag ("GC").gameObject.GetComponent<GameController> ().ShowGameLoseDialogue ();
+		}
+		void Update ()
+		{
+		
+		
+		
+		}
+}

@@ -1,0 +1,278 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class Level2 : MonoBehaviour
+{
+	public float enemyZombieHealth;
+
+		public bool sendWave;
+		bool startTimer;
+		public float CountDownTime; 
+		int showingTimeInteger;
+		public bool timerActive;
+
+		GameObject timerBackGroundImage;
+		GameObject timerText;
+		public GameObject playerGameObject;
+		public GameObject initialPositionOfPlayer;
+		public GameObject zombiePrefab;
+		public GameObject[] zombiePrefabs;
+		public GameObject zombiePositionGameObject;
+		public Transform[] zombiePositions;
+		public int totalZombiesToSpawn;
+		int zombiesRemainingToSpawn;
+		public int zombieRemaining;
+		int zombieGeneratingCounter = 1;
+		int currentLevelNo;
+		public static int  zombieCountingCash;
+		public static int  zombieHeadShots;
+		public GameObject gameControllerGameObject;
+		public GameObject DialogueGameObject;
+
+    
+    
+    
+
+
+
+		// Use this for initialization
+		void Start ()
+		{
+				startingMission ();
+			
+			
+			
+
+	GameObject tmp_font1 = GameObject.Find("CF2-Canvas").transform.Find("LosePanel/loserevive").gameObject;
+		if(tmp_font1 != null)
+		{
+			tmp_font1.SetActive(false);
+		}
+			
+			
+		
+		}
+
+		/// <summary>
+		/// executes the various methods for starting mission
+		/// </summary>
+		void startingMission ()
+		{
+				zombiesRemainingToSpawn = totalZombiesToSpawn;
+				zombieRemaining = 0; 
+				gameControllerGameObject = GameObject.FindGameObjectWithTag ("GC");
+				DialogueGameObject = GameObject.FindGameObjectWithTag ("MessageDialogue");
+				showingDialogueAtStartingTime ();
+				zombiePositions = zombiePositionGameObject.gameObject.GetComponentsInChildren <Transform> ();
+				if (sendWave) {
+						InvokeRepeating ("generatingWaveOfZombies", 0.5f, 1.5f);
+				} else {
+			InvokeRepeating ("generatingInitialZombies", 0.5f, 0.5f);
+				}
+				playerGameObject = GameObject.Find ("FPS Player");
+				SettingPlayerPosition ();
+				timer ();
+				zombieCountingCash = 0;
+
+		}
+
+
+		void timer ()
+		{
+				timerBackGroundImage = GameObject.FindGameObjectWithTag ("TBG");
+
+				timerText = GameObject.FindGameObjectWithTag ("TT");
+
+				if (timerActive) {
+						startTimer = true;
+				} else {
+						startTimer = false;
+						timerBackGroundImage.SetActive (false);
+				}
+		}
+
+
+
+		/// <summary>
+		/// showing dialogue at starting time so that player can understand mission fully.
+		/// </summary>
+		void showingDialogueAtStartingTime ()
+		{
+                currentLevelNo = PlayerPrefs.GetInt (PP.LevelToLoadPrefs);
+				if(currentLevelNo == 2)			{
+				DialogueGameObject.gameObject.GetComponent <brefingText> ().StartTyping (20000);
+				}else if(currentLevelNo == 3){
+				DialogueGameObject.gameObject.GetComponent <brefingText> ().StartTyping (30000);
+				}else if(currentLevelNo == 4){
+				DialogueGameObject.gameObject.GetComponent <brefingText> ().StartTyping (40000);
+				}else if(currentLevelNo == 5){
+				DialogueGameObject.gameObject.GetComponent <brefingText> ().StartTyping (50000);
+				}else if(currentLevelNo == 6){
+				DialogueGameObject.gameObject.GetComponent <brefingText> ().StartTyping (60000);
+				}else if(currentLevelNo == 7){
+				DialogueGameObject.gameObject.GetComponent <brefingText> ().StartTyping (111110);
+				}else if(currentLevelNo == 8){
+				DialogueGameObject.gameObject.GetComponent <brefingText> ().StartTyping (111110);
+				}else if(currentLevelNo == 9){
+				DialogueGameObject.gameObject.GetComponent <brefingText> ().StartTyping (90000);
+				}else if(currentLevelNo == 10){
+				DialogueGameObject.gameObject.GetComponent <brefingText> ().StartTyping (111110);
+				}else if(currentLevelNo == 11){
+				DialogueGameObject.gameObject.GetComponent <brefingText> ().StartTyping (111110);
+				}else if(currentLevelNo == 12){
+				DialogueGameObject.gameObject.GetComponent <brefingText> ().StartTyping (120000);
+				}else if(currentLevelNo == 13){
+				DialogueGameObject.gameObject.GetComponent <brefingText> ().StartTyping (111110);
+				}else if(currentLevelNo == 14){
+				DialogueGameObject.gameObject.GetComponent <brefingText> ().StartTyping (111110);
+				}else if(currentLevelNo == 15){
+				DialogueGameObject.gameObject.GetComponent <brefingText> ().StartTyping (150000);
+				}else if(currentLevelNo == 16){
+				DialogueGameObject.gameObject.GetComponent <brefingText> ().StartTyping (160000);
+				}else if(currentLevelNo == 17){
+				DialogueGameObject.gameObject.GetComponent <brefingText> ().StartTyping (111110);
+				}else if(currentLevelNo == 18){
+				DialogueGameObject.gameObject.GetComponent <brefingText> ().StartTyping (180000);
+				}else if(currentLevelNo == 19){
+				DialogueGameObject.gameObject.GetComponent <brefingText> ().StartTyping (111110);
+				}else if(currentLevelNo == 20){
+				DialogueGameObject.gameObject.GetComponent <brefingText> ().StartTyping (200000);
+				}
+		}
+		/// <summary>
+		/// Setting the player position.
+		/// </summary>
+		void SettingPlayerPosition ()
+		{
+				playerGameObject.transform.position = initialPositionOfPlayer.transform.position;
+
+		}
+
+		void generatingInitialZombies ()
+		{
+				if (zombieGeneratingCounter < zombiePositions.Length) {
+						if (zombiesRemainingToSpawn > 0) {
+
+				int zombieVariety;
+						  zombieVariety = UnityEngine.Random.Range(0, 10);
+                     
+					   if(zombieVariety<5)
+					   {
+					    zombieVariety=0;
+					   }else{
+							zombieVariety=1;
+					   }
+								GameObject ZombieObject = (GameObject)Instantiate ( zombiePrefabs[zombieVariety], zombiePositions [zombieGeneratingCounter].transform.position, Quaternion.identity);
+						ZombieObject.transform.rotation = zombiePositions [zombieGeneratingCounter].transform.rotation;
+								ZombieObject.gameObject.GetComponent <CharacterDamage> ().hitPoints = enemyZombieHealth;
+								zombiesRemainingToSpawn--;
+								zombieRemaining++;
+
+						}
+						zombieGeneratingCounter++;
+				} else {
+						CancelInvoke ("generatingInitialZombies");
+						zombieGeneratingCounter = 1;
+				}
+		
+		}
+		void generatingWaveOfZombies ()
+		{
+		
+				if (zombieGeneratingCounter < zombiePositions.Length) {
+						if (zombiesRemainingToSpawn > 0) {
+
+				int zombieVariety;
+						  zombieVariety = UnityEngine.Random.Range(0, 10);
+                     
+					   if(zombieVariety<5)
+					   {
+					    zombieVariety=0;
+					   }else{
+							zombieVariety=1;
+					   }
+				    
+								GameObject ZombieObject = (GameObject)Instantiate (zombiePrefabs[zombieVariety], zombiePositions [zombieGeneratingCounter].transform.position, Quaternion.identity);
+						ZombieObject.transform.rotation = zombiePositions [zombieGeneratingCounter].transform.rotation;
+								ZombieObject.gameObject.GetComponent <CharacterDamage> ().hitPoints = enemyZombieHealth;
+								zombiesRemainingToSpawn--;
+								zombieRemaining++;
+
+						}
+						zombieGeneratingCounter++;
+				} else {
+						zombieGeneratingCounter = 1;
+				}
+		
+		}
+
+		public void RemainingZombiesCounting ()
+		{
+                     zombieCountingCash++;
+				zombieRemaining--;
+				if (zombieRemaining <= 0) {
+						if (zombiesRemainingToSpawn > 0) {
+								InvokeRepeating ("reGeneratingZombies", 2, 1);
+								zombieGeneratingCounter = 1;
+						} else {
+                         if(PlayerPrefs.GetInt (PP.LevelToLoadPrefs)==20)
+                         {
+                         if(zombieRemaining<0)
+                            
+                           
+                          {
+						
+						    gameControllerGameObject.gameObject.GetComponent <GameController> ().ShowGameWinDialogue ();
+                           }
+
+                         }else{
+						
+						gameControllerGameObject.gameObject.GetComponent <GameController> ().ShowGameWinDialogue ();
+                        }
+						
+						}
+				}
+			
+		}
+
+		void reGeneratingZombies ()
+		{
+				if (zombieGeneratingCounter < zombiePositions.Length) {
+						if (zombiesRemainingToSpawn > 0) {
+
+				int zombieVariety;
+						  zombieVariety = UnityEngine.Random.Range(0, 10);
+                     
+					   if(zombieVariety<5)
+					   {
+					    zombieVariety=0;
+					   }else{
+							zombieVariety=1;
+					   }
+						GameObject ZombieObject = (GameObject)Instantiate (zombiePrefabs[zombieVariety], zombiePositions [zombieGeneratingCounter].transform.position, Quaternion.identity);
+								ZombieObject.transform.rotation = zombiePositions [zombieGeneratingCounter].transform.rotation;
+								ZombieObject.gameObject.GetComponent <CharacterDamage> ().hitPoints = enemyZombieHealth;
+								zombiesRemainingToSpawn--;
+								zombieRemaining++;
+								zombieGeneratingCounter++;
+						} else {
+								CancelInvoke ("reGeneratingZombies");
+								zombieGeneratingCounter = 1;
+						}
+				}
+		}
+		void Update ()
+		{
+				if (startTimer) {
+						CountDownTime -= Time.deltaTime;
+						showingTimeInteger = System.Convert.ToInt32 (CountDownTime);
+						timerText.gameObject.GetComponent<Text> ().text = showingTimeInteger.ToString ();
+						if (CountDownTime <= 0) {
+								timerText.gameObject.GetComponent<Text> ().text = 0.ToString ();
+								gameControllerGameObject.gameObject.GetComponent <GameController> ().ShowGameWinDialogue ();
+
+						}
+				}
+		
+		}
+}

@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class MessageSenderToGameController : MonoBehaviour
+{
+		GameObject gameControllerGameObject;
+		public string messageToSend;
+		// Use this for initialization
+		void Start ()
+		{
+				gameControllerGameObject = GameObject.FindGameObjectWithTag ("GC");
+		}
+	void Update ()
+	{
+	
+	}
+	void OnTriggerEnter (Collider C)
+	{
+			if (C.gameObject.tag == "Player") {
+					gameControllerGameObject.gameObject.GetComponent<GameController> ().SendMessage (messageToSend);
+				}
+		}
+}

@@ -1,0 +1,44 @@
+using UnityEngine;
+using UnityEngine.UI;
+public class textCountingScript : MonoBehaviour
+{
+	public int NumberToReach;
+	int textInteger;
+	bool messageSent;
+
+	// Use this for initialization
+	void Start ()
+	{
+
+	}
+	
+	// Update is called once per frame
+	void Update ()
+	{
+		if (textInteger < NumberToReach) {
+			if (gameObject.name == "zombieKilled") {
+				textInteger += 1;
+			} else {
+				if (NumberToReach < 8) {
+						textInteger += 1;
+				} else {
+						textInteger += 5;
+			}
+		}
+			gameObject.GetComponent<Text> ().text = textInteger.ToString ();
+			gameObject.GetComponent<AudioSource> ().Play ();
+		} else if (!messageSent) {
+			messageSent = true;
+			gameObject.GetComponent<AudioSource> ().mute = true;
+			if(gameObject.name=="L")
+			{
+				GameObject.FindGameObjectWithTag("GC").gameObject.GetComponent<GameController>().SendMessage("assigningLoseText");
+			}
+			else
+			{
+			
+			    GameObject.FindGameObjectWithTag("GC").gameObject.GetComponent<GameController>().SendMessage("assigningText");
+			}
+		}
+	}
+}
