@@ -310,7 +310,9 @@ void onRewardedVideoCompleted()
 	
 	public void playUnityRewardedVideo()
      {
-
+		AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"); 
+		AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity"); 
+		currentActivity.Call("showRewardedVideo", gameObject.name);
 	}
 
 	public void noadsavailable()

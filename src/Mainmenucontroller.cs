@@ -430,6 +430,8 @@ public class mainmenucontroller : MonoBehaviour
 
     public void playUnityRewardedVideo()
     {
+        AndroidJavaObject activity = new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity");
+        activity.Call("showRewardedVideo", gameObject.name);
     }
 
    
