@@ -124,7 +124,7 @@ public static class Host
     }
 
     /// <summary>The kit's weapon: a ray from the camera; a hit enemy takes 50, a head shot 100.</summary>
-    static void Shoot(bool head)
+    internal static void Shoot(bool head)
     {
         if (GameController.bulletremaining <= 0)
         {

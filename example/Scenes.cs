@@ -10,6 +10,8 @@ public static class Scenes
     {
         Engine.scenes["splash"] = Splash;
         Engine.scenes["mainmenu"] = MainMenu;
+        Engine.scenes["Cutscene"] = Gameplay;
+        Engine.scenes["gameplay 1"] = Gameplay;
     }
 
     static GameObject Add(GameObject parent, string name, bool active = true)
@@ -34,6 +36,32 @@ public static class Scenes
         return button.gameObject;
     }
 
+    static void AddButtons(GameObject parent, Action<Button> onClick, params string[] names)
+    {
+        foreach (string name in names)
+        {
+            AddButton(parent, name, onClick);
+        }
+    }
+
+    static GameObject Enemy(GameObject parent, string name, Vector3 position, float hitPoints = 100)
+    {
+        GameObject enemy = Add(parent, name);
+        enemy.tag = "Flesh";
+        enemy.layer = 13;
+        enemy.transform.localPosition = position;
+        enemy.AddComponent<Collider>().radius = 1;
+        enemy.AddComponent<CharacterDamage>().hitPoints = hitPoints;
+        return enemy;
+    }
+
+    /// <summary>A place on a circle around PlayerPOS, at the camera's height.</summary>
+    /// <summary>A place on a circle around PlayerPOS, at the camera's height.</summary>
+    static Vector3 Around(float degrees, float distance)
+    {
+        return new Vector3(distance * MathF.Sin(degrees * Mathf.Deg2Rad), 0.5f, distance * MathF.Cos(degrees * Mathf.Deg2Rad));
+    }
+
     static void Splash()
     {
         Add(null, "Splash").AddComponent<Splashes>();
@@ -47,10 +75,7 @@ public static class Scenes
         menu.menuPanel = Add(canvas, "menu");
         AddButton(menu.menuPanel, "mplay", click);
         menu.mainMenuPanel = Add(canvas, "mainmenu", false);
-        foreach (string name in new[] { "play", "store", "settings", "freecash", "exit", "rateus", "more", "Button" })
-        {
-            AddButton(menu.mainMenuPanel, name, click);
-        }
+        AddButtons(menu.mainMenuPanel, click, "play", "store", "settings", "freecash", "exit", "rateus", "more", "Button");
         AddButton(menu.mainMenuPanel, "privacy", b => menu.pricacypolicty());
         menu.cashText = AddText(canvas, "cash", "");
 
@@ -66,8 +91,7 @@ public static class Scenes
 
         menu.exitPanel = Add(canvas, "exitpanel", false);
         AddText(menu.exitPanel, "Text", "Exit the game?");
-        AddButton(menu.exitPanel, "exityes", click);
-        AddButton(menu.exitPanel, "exitno", click);
+        AddButtons(menu.exitPanel, click, "exityes", "exitno");
 
         menu.levelSeletionPanel = Add(canvas, "levels", false);
         menu.levelsGameObject = Add(menu.levelSeletionPanel, "Levels");
@@ -108,5 +132,92 @@ public static class Scenes
         GameObject music = Add(null, "Music");
         music.AddComponent<AudioSource>();
         music.AddComponent<SManager>();
+    }
+
+    static void Gameplay()
+    {
+        GameObject controllerObject = Add(null, "GC");
+        controllerObject.tag = "GC";
+        GameController game = controllerObject.AddComponent<GameController>();
+        Action<Button> click = game.gamePlayButtonClick;
+        GameObject canvas = Add(null, "CF2-Canvas");
+        game.loadingScreen = Add(canvas, "Loading", false);
+        AddText(game.loadingScreen, "Text", "Loading...");
+        game.winPanel = Add(canvas, "WinPanel", false);
+        AddText(game.winPanel, "total kill", "");
+        game.Totalkill = AddText(game.winPanel, "kills", "");
+        game.totalkillcash = AddText(game.winPanel, "killcash", "");
+        AddText(game.winPanel, "headshot", "");
+        game.headshot = AddText(game.winPanel, "headshots", "");
+        game.headshotcash = AddText(game.winPanel, "headshotcash", "");
+        game.totalcash = AddText(game.winPanel, "cash", "");
+        game.losePanel = Add(canvas, "LosePanel", false);
+        AddText(game.losePanel, "Text", "You died");
+        game.pausePanel = Add(canvas, "PausePanel", false);
+        AddButtons(game.winPanel, click, "cnext", "replay", "mainmenu");
+        AddButtons(game.losePanel, click, "loserevive", "fnext", "replay", "mainmenu");
+        AddButtons(game.pausePanel, click, "resume", "replay", "mainmenu");
+        game.pausePanel1 = Add(canvas, "PausePanel1", false);
+        AddButton(game.pausePanel1, "resume1", b => game.Resume1());
+        game.tutorialPanel = Add(canvas, "Tutorial", false);
+        AddText(game.tutorialPanel, "Text", "Aim at a dinosaur and shoot.");
+        AddButton(game.tutorialPanel, "hideTutorial", b => game.hideTutorial());
+        game.message = Add(canvas, "Message", false);
+        game.message.tag = "MessageDialogue";
+        brefingText briefing = game.message.AddComponent<brefingText>();
+        briefing.messageText = AddText(game.message, "Text", "");
+        briefing.messageNumbers = new[] { 111111, 111110, 120000, 150000 };
+        briefing.messages = new[] { "Find the gun, then reach the base.", "Objective done. Go on.", "Survive until the time runs out.", "Kill the boss zombie." };
+        AddButton(game.message, "messagehide", b => game.messagehide());
+        game.autoshoot = AddButton(canvas, "autoshoot", b => game.AutoShooting());
+        game.manualshoot = AddButton(canvas, "manualshoot", b => game.ManualShooting());
+        game.firebutton = AddButton(canvas, "fire", b => Host.Shoot(false));
+        AddButtons(canvas, click, "pause", "torch");
+        AddButton(canvas, "pause1", b => game.Pause1());
+        game.leftbullet = AddText(canvas, "bullets", "");
+        GameObject timer = Add(canvas, "Timer");
+        timer.tag = "TBG";
+        AddText(timer, "Text", "").gameObject.tag = "TT";
+        GameObject bossBar = Add(canvas, "BossBar");
+        bossBar.tag = "BZH";
+        bossBar.AddComponent<Image>();
+        GameObject aim = Add(canvas, "Aim");
+        aim.AddComponent<Image>();
+        Text levelText = AddText(canvas, "LevelText", "");
+
+        GameObject player = Add(null, "FPS Player");
+        player.tag = "Player";
+        player.AddComponent<Collider>().radius = 1;
+        player.AddComponent<FPSPlayer>();
+        player.AddComponent<InputControl>();
+        GameObject camera = Add(player, "Camera");
+        camera.transform.localPosition = new Vector3(0, 0.5f, 0);
+        camera.AddComponent<Pointer>().gunAimImage = aim;
+        game.headTorchLight = Add(camera, "HeadTorch");
+        game.headTorchLight.AddComponent<Light>();
+        game.playerGameobject = player;
+        PlayerWeapons.currentSelectedWeapon = 2;
+        GameController.bulletremaining = 30;
+
+        LevelHandler handler = Add(null, "LevelHandler").AddComponent<LevelHandler>();
+        handler.Playerobj = player;
+        handler.levelStartText = levelText;
+        GameObject prefabs = Add(null, "Prefabs", false);
+        int[] kills = { 1, 1, 2, 4, 4, 6, 6, 7, 7, 7, 11, 10, 6, 12, 7 };
+        handler.Levels = new GameObject[15];
+        for (int n = 1; n <= 15; n++)
+        {
+            GameObject level = handler.Levels[n - 1] = Add(prefabs, "Level" + n);
+            Add(level, "PlayerPOS");
+            Enemy(level, "dino1", new Vector3(0, 0.5f, -2));
+            for (int i = 2; i <= kills[n - 1]; i++)
+            {
+                Enemy(level, "dino" + i, Around(25 * i - 175, 10));
+            }
+        }
+        GameObject tutorial = Add(handler.Levels[0], "tutorial");
+        tutorial.transform.localPosition = new Vector3(30, 0, 0);
+        tutorial.AddComponent<Collider>().radius = 1;
+        tutorial.AddComponent<MessageSenderToGameController>().messageToSend = "hideBanner";
     }
 }

@@ -81,6 +81,7 @@ public class Pointer : MonoBehaviour
             else if (PlayerWeapons.currentSelectedWeapon == 10)
             {
                 weaponIsGrenade = true;
+                weaponIsGun = false;
             }
             else
             {

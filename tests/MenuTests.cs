@@ -73,7 +73,10 @@ public class MenuTests
         Assert.Contains("buttons: 1 2 3 4 5 6 7 8 levelback\n", levels);
         Assert.Contains("Levels/8/Text: 8\n", levels);
         Assert.Contains("Levels/9/Lock: locked\n", levels);
-        Assert.Contains("Canvas/Loading2/Text", Host.Run("click 8"));
+        string loading = Host.Run("click 8");
+        Assert.Contains("Canvas/Loading2/Text", loading);
+        Assert.Contains("== gameplay 1", loading);
+        Assert.Contains("LevelText: 这个丛林以濒临灭绝的恐龙和其他动物而闻名。 找到安全的方向，从动物攻击中 生存提示", loading);
         Assert.Equal(8, PlayerPrefs.GetInt(PP.LevelToLoadPrefs));
     }
 
