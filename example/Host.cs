@@ -12,6 +12,9 @@ using UnityEngine.UI;
 
 public static class Host
 {
+    /// <summary>Where each object was at the last screen of this scene: what moved or was instantiated since is printed.</summary>
+    static Dictionary<GameObject, (Vector3, Quaternion)> places;
+
     public static void Main()
     {
         Console.Write(Start("splash"));
@@ -43,7 +46,7 @@ public static class Host
     public static string Load(string scene)
     {
         SceneManager.LoadScene(scene);
-        Engine.Frame();
+        Step();
         return Capture(() => { }, 1);
     }
 
@@ -89,11 +92,11 @@ public static class Host
             bool swapped = false;
             for (int i = 0; i < frames && !Engine.quit; i++)
             {
-                swapped = Engine.Frame();
+                swapped = Step();
             }
             if (swapped)
             {
-                Engine.Frame();
+                Step();
             }
             if (!Engine.quit)
             {
@@ -105,6 +108,17 @@ public static class Host
             Console.SetOut(console);
         }
         return output.ToString();
+    }
+
+    /// <summary>Runs a frame; a new scene's places are taken at its first screen.</summary>
+    static bool Step()
+    {
+        bool swapped = Engine.Frame();
+        if (swapped)
+        {
+            places = null;
+        }
+        return swapped;
     }
 
     static GameObject Object(string name)
@@ -143,9 +157,18 @@ public static class Host
         StringBuilder screen = new StringBuilder("== " + SceneManager.GetActiveScene().name + ", time scale " + Time.timeScale + ", volume " + AudioListener.volume
             + (WeaponBehavior.autoFire ? ", autoFire" : "") + "\n");
         List<string> buttons = new List<string>();
+        bool placesKnown = places != null;
+        places = places ?? new Dictionary<GameObject, (Vector3, Quaternion)>();
         foreach (GameObject gameObject in Engine.Objects())
         {
             string path = Path(gameObject.transform);
+            (Vector3, Quaternion) place = (gameObject.transform.position, gameObject.transform.rotation);
+            bool seen = places.TryGetValue(gameObject, out (Vector3, Quaternion) last);
+            if (placesKnown && (seen ? !last.Equals(place) : gameObject.name.EndsWith("(Clone)")))
+            {
+                screen.Append(path + ": at " + place.Item1 + (seen && !last.Item2.Equals(place.Item2) ? ", turned" : "") + "\n");
+            }
+            places[gameObject] = place;
             Text text = gameObject.GetComponent<Text>();
             Image image = gameObject.GetComponent<Image>();
             if (gameObject.GetComponent<Button>() != null && gameObject.GetComponent<Button>().enabled)

@@ -44,18 +44,37 @@ public static class Scenes
         }
     }
 
+    static GameObject Place(GameObject parent, string name, Vector3 position, float colliderRadius = 0)
+    {
+        GameObject gameObject = Add(parent, name);
+        gameObject.transform.localPosition = position;
+        if (colliderRadius > 0)
+        {
+            gameObject.AddComponent<Collider>().radius = colliderRadius;
+        }
+        return gameObject;
+    }
+
+    /// <summary>A path: its object at the start, its points as children, named point1, point2, ...</summary>
+    static GameObject PathOf(GameObject parent, string name, Vector3 start, params Vector3[] points)
+    {
+        GameObject path = Place(parent, name, start);
+        for (int i = 0; i < points.Length; i++)
+        {
+            Place(path, "point" + (i + 1), points[i]);
+        }
+        return path;
+    }
+
     static GameObject Enemy(GameObject parent, string name, Vector3 position, float hitPoints = 100)
     {
-        GameObject enemy = Add(parent, name);
+        GameObject enemy = Place(parent, name, position, 1);
         enemy.tag = "Flesh";
         enemy.layer = 13;
-        enemy.transform.localPosition = position;
-        enemy.AddComponent<Collider>().radius = 1;
         enemy.AddComponent<CharacterDamage>().hitPoints = hitPoints;
         return enemy;
     }
 
-    /// <summary>A place on a circle around PlayerPOS, at the camera's height.</summary>
     /// <summary>A place on a circle around PlayerPOS, at the camera's height.</summary>
     static Vector3 Around(float degrees, float distance)
     {
@@ -132,6 +151,9 @@ public static class Scenes
         GameObject music = Add(null, "Music");
         music.AddComponent<AudioSource>();
         music.AddComponent<SManager>();
+        Add(null, "Map").AddComponent<RotatingMap>();
+        uiPathMovement banner = AddText(menu.menuPanel, "banner", "New guns in the store!").gameObject.AddComponent<uiPathMovement>();
+        banner.pathGameObject = PathOf(canvas, "BannerPath", new Vector3(0, 0, 0), new Vector3(100, 0, 0), new Vector3(100, 50, 0));
     }
 
     static void Gameplay()
@@ -184,6 +206,12 @@ public static class Scenes
         GameObject aim = Add(canvas, "Aim");
         aim.AddComponent<Image>();
         Text levelText = AddText(canvas, "LevelText", "");
+        levelText.gameObject.AddComponent<HideMeText>().timeToHide = 5;
+        GameObject headShotText = AddText(canvas, "HeadShot", "爆头!").gameObject;
+        headShotText.AddComponent<hideMe>().headShotText = headShotText;
+        Text counter = AddText(game.winPanel, "zombieKilled", "");
+        counter.gameObject.AddComponent<AudioSource>();
+        counter.gameObject.AddComponent<textCountingScript>().NumberToReach = 10;
 
         GameObject player = Add(null, "FPS Player");
         player.tag = "Player";
@@ -193,6 +221,9 @@ public static class Scenes
         GameObject camera = Add(player, "Camera");
         camera.transform.localPosition = new Vector3(0, 0.5f, 0);
         camera.AddComponent<Pointer>().gunAimImage = aim;
+        Shake shake = camera.AddComponent<Shake>();
+        shake.shakeDuration = 0.1f;
+        shake.shakeAmount = 0.2f;
         game.headTorchLight = Add(camera, "HeadTorch");
         game.headTorchLight.AddComponent<Light>();
         game.playerGameobject = player;
@@ -219,5 +250,40 @@ public static class Scenes
         tutorial.transform.localPosition = new Vector3(30, 0, 0);
         tutorial.AddComponent<Collider>().radius = 1;
         tutorial.AddComponent<MessageSenderToGameController>().messageToSend = "hideBanner";
+
+        Level1 objectiveMission = Add(handler.Levels[0], "MC").AddComponent<Level1>();
+        objectiveMission.initialPositionOfPlayer = handler.Levels[0].transform.Find("PlayerPOS").gameObject;
+        objectiveMission.objectives = new GameObject[3];
+        string[] objectives = { "Find the gun", "Cross the river", "Reach the base" };
+        for (int i = 0; i < 3; i++)
+        {
+            objectiveMission.objectives[i] = AddText(handler.Levels[0], "Objective" + (i + 1), objectives[i], false).gameObject;
+        }
+        Arrow arrow = Place(handler.Levels[0], "Arrow", new Vector3(-30, 2.5f, 0), 0.3f).AddComponent<Arrow>();
+        arrow.upArrow = Place(handler.Levels[0], "Up", new Vector3(-30, 4, 0), 0.3f).transform;
+        arrow.downArrow = Place(handler.Levels[0], "Down", new Vector3(-30, 1, 0), 0.3f).transform;
+
+        PlayerPath car = Add(handler.Levels[1], "Car").AddComponent<PlayerPath>();
+        car.moveInLoop = true;
+        car.pathGameObject = PathOf(handler.Levels[1], "CarPath", new Vector3(-40, 0, 0), new Vector3(0, 0, 10), new Vector3(10, 0, 10), new Vector3(10, 0, 0));
+
+        GameObject[] zombies = { Enemy(prefabs, "Zombie1", new Vector3(0, 0, 0)), Enemy(prefabs, "Zombie2", new Vector3(0, 0, 0)) };
+        foreach (int n in new[] { 12, 14 })
+        {
+            GameObject missionObject = Add(handler.Levels[n - 1], "MC");
+            missionObject.tag = "MC";
+            Level2 zombieMission = missionObject.AddComponent<Level2>();
+            zombieMission.initialPositionOfPlayer = handler.Levels[n - 1].transform.Find("PlayerPOS").gameObject;
+            zombieMission.zombiePrefabs = zombies;
+            zombieMission.enemyZombieHealth = 150;
+            zombieMission.zombiePositionGameObject = PathOf(handler.Levels[n - 1], "SpawnPoints", new Vector3(0, 0, 0), Around(-12.5f, 15), Around(12.5f, 15), Around(37.5f, 15));
+            zombieMission.timerActive = n == 12;
+            zombieMission.CountDownTime = 5;
+            zombieMission.sendWave = n == 14;
+            zombieMission.totalZombiesToSpawn = n == 12 ? 3 : 6;
+        }
+
+        GameObject boss = Enemy(handler.Levels[14], "Boss", Around(12.5f, 15), 400);
+        boss.AddComponent<LastLevelBossZombieHealthManager>();
     }
 }

@@ -268,6 +268,7 @@ public class Level2 : MonoBehaviour
 						showingTimeInteger = System.Convert.ToInt32 (CountDownTime);
 						timerText.gameObject.GetComponent<Text> ().text = showingTimeInteger.ToString ();
 						if (CountDownTime <= 0) {
+								startTimer = false;
 								timerText.gameObject.GetComponent<Text> ().text = 0.ToString ();
 								gameControllerGameObject.gameObject.GetComponent <GameController> ().ShowGameWinDialogue ();
 

@@ -69,10 +69,14 @@ namespace UnityEngine
         {
             Time.deltaTime = frameTime * Time.timeScale;
             time += Time.deltaTime;
-            foreach (MonoBehaviour behaviour in Behaviours().Where(b => !b.started))
+            List<MonoBehaviour> starting;
+            while ((starting = Behaviours().Where(b => !b.started && b.enabled).ToList()).Count > 0)
             {
-                behaviour.started = true;
-                Call(behaviour, "Start", new object[0]);
+                foreach (MonoBehaviour behaviour in starting)
+                {
+                    behaviour.started = true;
+                    Call(behaviour, "Start", new object[0]);
+                }
             }
             if (Time.timeScale > 0)
             {
