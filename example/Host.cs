@@ -85,7 +85,7 @@ public static class Host
         try
         {
             action();
-            if (Engine.PendingScene != null)
+            if (Engine.pendingScene != null)
             {
                 output.Write(Screen());
             }

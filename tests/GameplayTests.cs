@@ -4,7 +4,7 @@ using Xunit;
 public class GameplayTests
 {
     /// <summary>Loads the gameplay scene at a level, as the level buttons do.</summary>
-    static string Play(int level)
+    internal static string Play(int level)
     {
         Host.Start("mainmenu");
         PlayerPrefs.SetInt(PP.UnlockedLevelPrefs, level);

@@ -9,14 +9,6 @@ public class MissionTests
         Host.Start("mainmenu");
     }
 
-    static string Play(int level)
-    {
-        Host.Start("mainmenu");
-        PlayerPrefs.SetInt(PP.UnlockedLevelPrefs, level);
-        PlayerPrefs.SetInt(PP.LevelToLoadPrefs, level);
-        return Host.Load("gameplay 1");
-    }
-
     static GameObject[] Zombies()
     {
         return Engine.Objects().Where(g => g.name.StartsWith("Zombie")).ToArray();
@@ -30,7 +22,7 @@ public class MissionTests
     [Fact]
     public void E1_ObjectivesFollowOneAnotherAndTheLastWins()
     {
-        Assert.Contains("Objective1: Find the gun\n", Play(1));
+        Assert.Contains("Objective1: Find the gun\n", GameplayTests.Play(1));
         Assert.Equal(0, PlayerPrefs.GetInt("UnlockWeaponNo2"));
         string next = Host.Run("send MC UpdateObjective");
         Assert.Contains("Objective2: Cross the river\n", next);
@@ -40,7 +32,7 @@ public class MissionTests
         Host.Run("send MC UpdateObjective");
         Assert.Equal(1, PlayerPrefs.GetInt("UnlockWeaponNo2"));
         Assert.Contains("WinPanel/kills: 0", Host.Run("wait 2"));
-        Play(1);
+        GameplayTests.Play(1);
         Host.Run("send MC levelFailed");
         Assert.Contains("LosePanel/Text: You died", Host.Run("wait 2"));
     }
@@ -48,7 +40,7 @@ public class MissionTests
     [Fact]
     public void E2_ZombieMissionsSpawnCountAndWin()
     {
-        Play(14);
+        GameplayTests.Play(14);
         Assert.Null(GameObject.Find("Timer"));
         Host.Run("wait 4");
         GameObject[] spawnPoints = GameObject.Find("SpawnPoints").GetComponentsInChildren<Transform>().Skip(1).Select(t => t.gameObject).ToArray();
@@ -66,7 +58,7 @@ public class MissionTests
         }
         Assert.Contains("WinPanel/kills: 6", Host.Run("wait 2.1"));
 
-        Play(12);
+        GameplayTests.Play(12);
         Host.Run("aim dino2");
         Host.Run("shoot head");
         Assert.Contains("CF2-Canvas/Timer/Text: 4\n", Host.Run("wait 1"));
@@ -79,7 +71,7 @@ public class MissionTests
     [Fact]
     public void E3_BossBarFollowsTheBossHitPoints()
     {
-        Play(15);
+        GameplayTests.Play(15);
         Host.Run("aim Boss");
         Assert.Contains("BossBar: image RGBA(1.000, 1.000, 1.000, 1.000), fill 0.875\n", Host.Run("shoot"));
         Assert.Contains("fill 0.625\n", Host.Run("shoot head"));
@@ -88,7 +80,7 @@ public class MissionTests
     [Fact]
     public void E4_BriefingTypesItsMessageLetterByLetter()
     {
-        Play(12);
+        GameplayTests.Play(12);
         const string message = "Survive until the time runs out.";
         string typed = GameObject.Find("Message").GetComponent<brefingText>().messageText.text;
         Host.Run("wait 0.2");
@@ -102,7 +94,7 @@ public class MissionTests
     public void E5_EffectsMoveHideAndCount()
     {
         Assert.Contains("Map: at (0.00, 0.00, 0.00), turned", Host.Run("wait 0.1"));
-        Play(1);
+        GameplayTests.Play(1);
         Assert.NotEqual(new Vector3(0, 0.5f, 0), GameObject.Find("Camera").transform.localPosition);
         float low = 3;
         float high = 3;
@@ -133,7 +125,7 @@ public class MissionTests
     {
         Host.Run("wait 5");
         Assert.InRange(Vector3.Distance(new Vector3(100, 50, 0), GameObject.Find("banner").transform.position), 0, 1);
-        Play(2);
+        GameplayTests.Play(2);
         Transform[] points = GameObject.Find("CarPath").GetComponentsInChildren<Transform>();
         int next = 1;
         for (int i = 0; i < 120 && next < 5; i++)

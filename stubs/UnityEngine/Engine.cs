@@ -19,7 +19,7 @@ namespace UnityEngine
         internal static List<GameObject> toDestroy = new List<GameObject>();
         internal static double time;
         internal static string sceneName = "";
-        internal static string pendingScene;
+        public static string pendingScene;
         internal static AsyncOperation pendingOperation;
         static bool loading;
         static Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
@@ -32,11 +32,6 @@ namespace UnityEngine
             public float repeatRate;
         }
 
-        public static string PendingScene
-        {
-            get { return pendingScene; }
-        }
-
         public static IEnumerable<GameObject> Objects()
         {
             List<GameObject> found = new List<GameObject>();
@@ -47,7 +42,7 @@ namespace UnityEngine
             return found;
         }
 
-        static void Collect(Transform transform, List<GameObject> found)
+        internal static void Collect(Transform transform, List<GameObject> found)
         {
             if (transform.gameObject.activeSelf)
             {
@@ -180,14 +175,11 @@ namespace UnityEngine
 
         internal static void Enable(GameObject gameObject)
         {
-            if (!loading && gameObject.activeInHierarchy)
+            if (gameObject.activeInHierarchy)
             {
-                foreach (Transform part in gameObject.GetComponentsInChildren<Transform>())
+                foreach (MonoBehaviour behaviour in gameObject.GetComponentsInChildren<MonoBehaviour>())
                 {
-                    foreach (MonoBehaviour behaviour in part.gameObject.components.OfType<MonoBehaviour>().ToArray())
-                    {
-                        Enable(behaviour);
-                    }
+                    Enable(behaviour);
                 }
             }
         }

@@ -100,31 +100,14 @@ namespace UnityEngine
 
         public T[] GetComponentsInChildren<T>()
         {
-            List<T> found = new List<T>();
-            Collect(this, found);
-            return found.ToArray();
-        }
-
-        static void Collect<T>(GameObject gameObject, List<T> found)
-        {
-            if (gameObject.activeSelf)
-            {
-                found.AddRange(gameObject.components.OfType<T>());
-                foreach (Transform child in gameObject.transform.children)
-                {
-                    Collect(child.gameObject, found);
-                }
-            }
+            List<GameObject> found = new List<GameObject>();
+            Engine.Collect(transform, found);
+            return found.SelectMany(g => g.components.OfType<T>()).ToArray();
         }
 
         public void SendMessage(string methodName)
         {
             Engine.Send(this, methodName, new object[0], true);
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
-            Engine.Send(this, methodName, new[] { value }, true);
         }
 
         public static GameObject Find(string name)
