@@ -246,10 +246,7 @@ public static class Scenes
                 Enemy(level, "dino" + i, Around(25 * i - 175, 10));
             }
         }
-        GameObject tutorial = Add(handler.Levels[0], "tutorial");
-        tutorial.transform.localPosition = new Vector3(30, 0, 0);
-        tutorial.AddComponent<Collider>().radius = 1;
-        tutorial.AddComponent<MessageSenderToGameController>().messageToSend = "hideBanner";
+        Place(handler.Levels[0], "tutorial", new Vector3(30, 0, 0), 1).AddComponent<MessageSenderToGameController>().messageToSend = "hideBanner";
 
         Level1 objectiveMission = Add(handler.Levels[0], "MC").AddComponent<Level1>();
         objectiveMission.initialPositionOfPlayer = handler.Levels[0].transform.Find("PlayerPOS").gameObject;
