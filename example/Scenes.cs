@@ -55,7 +55,7 @@ public static class Scenes
         return gameObject;
     }
 
-    /// <summary>A path: its object at the start, its points as children, named point1, point2, ...</summary>
+    /// <summary>A path: its object holds its points as children, named point1, point2, ...</summary>
     static GameObject PathOf(GameObject parent, string name, Vector3 start, params Vector3[] points)
     {
         GameObject path = Place(parent, name, start);
@@ -218,6 +218,7 @@ public static class Scenes
         player.AddComponent<Collider>().radius = 1;
         player.AddComponent<FPSPlayer>();
         player.AddComponent<InputControl>();
+        Place(null, "GoodWolf", new Vector3(20, 0.5f, -20), 1);
         GameObject camera = Add(player, "Camera");
         camera.transform.localPosition = new Vector3(0, 0.5f, 0);
         camera.AddComponent<Pointer>().gunAimImage = aim;

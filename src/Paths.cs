@@ -73,7 +73,7 @@ public class PlayerPath : MonoBehaviour
 
     void Start()
     {
-        points = pathGameObject.transform.GetComponent<Transform>().gameObject.GetComponentsInChildren<Transform>();
+        points = System.Array.FindAll(pathGameObject.transform.GetComponent<Transform>().gameObject.GetComponentsInChildren<Transform>(), point => point != pathGameObject.transform);
 
         transform.position = points[0].transform.position;
 
@@ -206,7 +206,7 @@ public class uiPathMovement : MonoBehaviour
 
     void Start()
     {
-        points = pathGameObject.transform.GetComponent<Transform>().gameObject.GetComponentsInChildren<Transform>();
+        points = System.Array.FindAll(pathGameObject.transform.GetComponent<Transform>().gameObject.GetComponentsInChildren<Transform>(), point => point != pathGameObject.transform);
 
         transform.position = points[0].transform.position;
 

@@ -65,6 +65,11 @@ public class Pointer : MonoBehaviour
                         gunAimImage.GetComponent<Image>().color = Color.white;
                     }
                 }
+                else
+                {
+                    WeaponBehavior.autoFire = false;
+                    gunAimImage.GetComponent<Image>().color = Color.white;
+                }
             }
             else
             {

@@ -22,7 +22,7 @@ public class textCountingScript : MonoBehaviour
 				if (NumberToReach < 8) {
 						textInteger += 1;
 				} else {
-						textInteger += 5;
+						textInteger = Mathf.Min (textInteger + 5, NumberToReach);
 			}
 		}
 			gameObject.GetComponent<Text> ().text = textInteger.ToString ();

@@ -128,6 +128,9 @@ public class GameplayTests
         Assert.DoesNotContain("autoFire", melee);
         Assert.DoesNotContain("Aim:", melee);
         Assert.Contains("autoFire", Host.Run("aim dino1"));
+        string ally = Host.Run("aim GoodWolf");
+        Assert.DoesNotContain("autoFire", ally);
+        Assert.DoesNotContain(red, ally);
     }
 
     [Fact]

@@ -118,21 +118,30 @@ public class MissionTests
         Assert.Contains("WinPanel/zombieKilled: 10\n", counted);
         Assert.Contains("Sound: zombieKilled", counted);
         Assert.Contains("Error: SendMessage assigningText has no receiver!", counted);
+        textCountingScript byFives = new GameObject("cash").AddComponent<textCountingScript>();
+        byFives.gameObject.AddComponent<UnityEngine.UI.Text>();
+        byFives.gameObject.AddComponent<AudioSource>();
+        byFives.NumberToReach = 12;
+        Host.Run("wait 0.1");
+        Assert.Equal("12", byFives.GetComponent<UnityEngine.UI.Text>().text);
     }
 
     [Fact]
     public void E6_PathsAreFollowedAndLoopWhenSet()
     {
+        Assert.Equal(GameObject.Find("BannerPath").transform.Find("point1").position, GameObject.Find("banner").transform.position);
         Host.Run("wait 5");
         Assert.InRange(Vector3.Distance(new Vector3(100, 50, 0), GameObject.Find("banner").transform.position), 0, 1);
         GameplayTests.Play(2);
-        Transform[] points = GameObject.Find("CarPath").GetComponentsInChildren<Transform>();
+        Transform path = GameObject.Find("CarPath").transform;
+        Transform[] points = path.gameObject.GetComponentsInChildren<Transform>().Skip(1).ToArray();
         int next = 1;
-        for (int i = 0; i < 120 && next < 5; i++)
+        for (int i = 0; i < 120 && next < 4; i++)
         {
+            Assert.True(Vector3.Distance(GameObject.Find("Car").transform.position, path.position) > 1);
             Host.Run("wait 0.1");
-            next += Vector3.Distance(GameObject.Find("Car").transform.position, points[next % 4].position) < 1 ? 1 : 0;
+            next += Vector3.Distance(GameObject.Find("Car").transform.position, points[next % 3].position) < 1 ? 1 : 0;
         }
-        Assert.Equal(5, next);
+        Assert.Equal(4, next);
     }
 }

@@ -134,6 +134,11 @@ namespace UnityEngine
         {
             return a + (b - a) * Clamp01(t);
         }
+
+        public static int Min(int a, int b)
+        {
+            return Math.Min(a, b);
+        }
     }
 
     public static class Random
