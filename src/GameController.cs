@@ -34,28 +34,28 @@ void onRewardedVideoCompleted()
 		
 		inputCont = playerGameobject.GetComponent<InputControl> ();
 		
-		GameObject tmp_font2 = GameObject.Find("CF2-Canvas").transform.Find("Loading/Text").gameObject;
-		if(tmp_font2 != null)
+		GameObject loadingText = GameObject.Find("CF2-Canvas").transform.Find("Loading/Text").gameObject;
+		if(loadingText != null)
 		{
-			tmp_font2.GetComponent<Text>().text = "正在加载...";
+			loadingText.GetComponent<Text>().text = "正在加载...";
 		}
 		
-		GameObject tmp_font3 = GameObject.Find("CF2-Canvas").transform.Find("WinPanel/headshot").gameObject;
-		if(tmp_font3 != null)
+		GameObject headshotText = GameObject.Find("CF2-Canvas").transform.Find("WinPanel/headshot").gameObject;
+		if(headshotText != null)
 		{
-			tmp_font3.GetComponent<Text>().text = "爆头";
+			headshotText.GetComponent<Text>().text = "爆头";
 		}
 		
-		GameObject tmp_font4 = GameObject.Find("CF2-Canvas").transform.Find("WinPanel/total kill").gameObject;
-		if(tmp_font4 != null)
+		GameObject totalKillText = GameObject.Find("CF2-Canvas").transform.Find("WinPanel/total kill").gameObject;
+		if(totalKillText != null)
 		{
-			tmp_font4.GetComponent<Text>().text = "击杀";
+			totalKillText.GetComponent<Text>().text = "击杀";
 		}
 		
-		GameObject tmp_font1 = GameObject.Find("CF2-Canvas").transform.Find("LosePanel/loserevive").gameObject;
-		if(tmp_font1 != null)
+		GameObject loseReviveButton = GameObject.Find("CF2-Canvas").transform.Find("LosePanel/loserevive").gameObject;
+		if(loseReviveButton != null)
 		{
-			tmp_font1.SetActive(false);
+			loseReviveButton.SetActive(false);
 		}
 		
 		

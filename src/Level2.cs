@@ -43,10 +43,10 @@ public class Level2 : MonoBehaviour
 			
 			
 
-	GameObject tmp_font1 = GameObject.Find("CF2-Canvas").transform.Find("LosePanel/loserevive").gameObject;
-		if(tmp_font1 != null)
+	GameObject loseReviveButton = GameObject.Find("CF2-Canvas").transform.Find("LosePanel/loserevive").gameObject;
+		if(loseReviveButton != null)
 		{
-			tmp_font1.SetActive(false);
+			loseReviveButton.SetActive(false);
 		}
 			
 			

@@ -85,11 +85,11 @@ public class mainmenucontroller : MonoBehaviour
             rateus.SetActive(false);
         }
         
-        GameObject levelback;
-        levelback = GameObject.Find("Canvas").transform.Find("mainmenu/more").gameObject;
-        if (levelback != null)
+        GameObject more;
+        more = GameObject.Find("Canvas").transform.Find("mainmenu/more").gameObject;
+        if (more != null)
         {
-            levelback.SetActive(false);
+            more.SetActive(false);
         }
         GameObject play2;
         play2 = GameObject.Find("Canvas").transform.Find("mainmenu/Button").gameObject;

@@ -5,7 +5,7 @@ public class Pointer : MonoBehaviour
 {
     private bool weaponIsGun = false;
     private bool weaponIsGrenade = false;
-    private bool ref_colorBool = true;
+    private bool changeAimColor = true;
     public GameObject gunAimImage;
     public static bool autocheck = false;
     // Use this for initialization
@@ -16,7 +16,7 @@ public class Pointer : MonoBehaviour
 
     void FixedUpdate()
     {
-        if (ref_colorBool == true)
+        if (changeAimColor == true)
         {
             RaycastHit hit;
             Vector3 forward = transform.TransformDirection(Vector3.forward);
