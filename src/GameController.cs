@@ -206,8 +206,7 @@ void onRewardedVideoCompleted()
 
 	public void gamePlayButtonClick(Button B)
 	{
-		string tmp_name = B.name;
-		switch(tmp_name) 
+		switch(B.name) 
 		{
 			case "torch":
 				if (headTorchLight.GetComponent<Light> ().enabled == true) {

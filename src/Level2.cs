@@ -162,7 +162,7 @@ public class Level2 : MonoBehaviour
 					   }else{
 							zombieVariety=1;
 					   }
-								GameObject ZombieObject = (GameObject)Instantiate ( zombiePrefabs[zombieVariety], zombiePositions [zombieGeneratingCounter].transform.position, Quaternion.identity);
+								GameObject ZombieObject = Instantiate ( zombiePrefabs[zombieVariety], zombiePositions [zombieGeneratingCounter].transform.position, Quaternion.identity);
 						ZombieObject.transform.rotation = zombiePositions [zombieGeneratingCounter].transform.rotation;
 								ZombieObject.gameObject.GetComponent <CharacterDamage> ().hitPoints = enemyZombieHealth;
 								zombiesRemainingToSpawn--;
@@ -192,7 +192,7 @@ public class Level2 : MonoBehaviour
 							zombieVariety=1;
 					   }
 				    
-								GameObject ZombieObject = (GameObject)Instantiate (zombiePrefabs[zombieVariety], zombiePositions [zombieGeneratingCounter].transform.position, Quaternion.identity);
+								GameObject ZombieObject = Instantiate (zombiePrefabs[zombieVariety], zombiePositions [zombieGeneratingCounter].transform.position, Quaternion.identity);
 						ZombieObject.transform.rotation = zombiePositions [zombieGeneratingCounter].transform.rotation;
 								ZombieObject.gameObject.GetComponent <CharacterDamage> ().hitPoints = enemyZombieHealth;
 								zombiesRemainingToSpawn--;
@@ -249,7 +249,7 @@ public class Level2 : MonoBehaviour
 					   }else{
 							zombieVariety=1;
 					   }
-						GameObject ZombieObject = (GameObject)Instantiate (zombiePrefabs[zombieVariety], zombiePositions [zombieGeneratingCounter].transform.position, Quaternion.identity);
+						GameObject ZombieObject = Instantiate (zombiePrefabs[zombieVariety], zombiePositions [zombieGeneratingCounter].transform.position, Quaternion.identity);
 								ZombieObject.transform.rotation = zombiePositions [zombieGeneratingCounter].transform.rotation;
 								ZombieObject.gameObject.GetComponent <CharacterDamage> ().hitPoints = enemyZombieHealth;
 								zombiesRemainingToSpawn--;
