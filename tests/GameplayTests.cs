@@ -13,7 +13,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void G1_LevelOneStartsFromTheMenuInTheCutsceneScene()
+    public void LevelOneStartsFromTheMenuInTheCutsceneScene()
     {
         Host.Start("mainmenu");
         Host.Run("click mplay");
@@ -33,7 +33,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void G2_KillTargetWinsPaysAndUnlocksOnlyFromTheNewestLevel()
+    public void KillTargetWinsPaysAndUnlocksOnlyFromTheNewestLevel()
     {
         Play(3);
         Host.Run("aim dino1");
@@ -58,7 +58,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void G3_DeathShowsTheLosePanelAndTheRewardedVideoRevives()
+    public void DeathShowsTheLosePanelAndTheRewardedVideoRevives()
     {
         Play(2);
         Host.Run("hurt 60");
@@ -74,7 +74,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void G4_InGameButtonsPauseReloadAndMoveOn()
+    public void InGameButtonsPauseReloadAndMoveOn()
     {
         Play(15);
         string paused = Host.Run("click pause");
@@ -99,7 +99,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void G5_TutorialPausesOnLevelOneOnlyAndMessageHides()
+    public void TutorialPausesOnLevelOneOnlyAndMessageHides()
     {
         Play(2);
         Assert.Contains("time scale 1", Host.Run("send GC hideBanner"));
@@ -112,7 +112,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void G6_AimTurnsRedOnFleshAndAutoFireFollowsTheWeapon()
+    public void AimTurnsRedOnFleshAndAutoFireFollowsTheWeapon()
     {
         Play(3);
         const string red = "Aim: image RGBA(1.000, 0.000, 0.000, 1.000)";
@@ -134,14 +134,14 @@ public class GameplayTests
     }
 
     [Fact]
-    public void G7_BulletTextFollowsTheShots()
+    public void BulletTextFollowsTheShots()
     {
         Play(1);
         Assert.Contains("CF2-Canvas/bullets: 29\n", Host.Run("shoot"));
     }
 
     [Fact]
-    public void G8_EnteringTheTutorialZoneSendsItsMessage()
+    public void EnteringTheTutorialZoneSendsItsMessage()
     {
         Play(1);
         Assert.Contains("CF2-Canvas/Tutorial/Text", Host.Run("enter tutorial"));

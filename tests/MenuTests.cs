@@ -13,7 +13,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M1_SplashLoadsTheMainMenuAfterTwoSeconds()
+    public void SplashLoadsTheMainMenuAfterTwoSeconds()
     {
         Host.Start("splash");
         Assert.StartsWith("== splash", Host.Run("wait 1.9"));
@@ -21,7 +21,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M2_MenuButtonsMoveBetweenThePanels()
+    public void MenuButtonsMoveBetweenThePanels()
     {
         const string mainMenu = "buttons: play store settings freecash exit privacy\n";
         Assert.Contains("Canvas/cash: 0\n", Host.Run("click mplay"));
@@ -45,7 +45,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M3_SoundAndMusicSettingsAreStoredAndShown()
+    public void SoundAndMusicSettingsAreStoredAndShown()
     {
         Host.Run("click mplay");
         Assert.Contains("Sound: ButtonClick", Host.Run("click settings"));
@@ -61,7 +61,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M4_OnlyUnlockedLevelsAnswerAndShowTheirLoadingScreen()
+    public void OnlyUnlockedLevelsAnswerAndShowTheirLoadingScreen()
     {
         Host.Run("click mplay");
         Host.Run("click play");
@@ -81,7 +81,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M5_StoreSellsAGunForItsPriceAndEquipsIt()
+    public void StoreSellsAGunForItsPriceAndEquipsIt()
     {
         Host.Run("click mplay");
         Host.Run("click store");
@@ -101,7 +101,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M6_FreeCashAddsFiftyOnceTheVideoIsWatched()
+    public void FreeCashAddsFiftyOnceTheVideoIsWatched()
     {
         Host.Run("click mplay");
         string watched = Host.Run("click freecash");
@@ -110,7 +110,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M7_PrivacyPolicyOpensItsAddress()
+    public void PrivacyPolicyOpensItsAddress()
     {
         Host.Run("click mplay");
         Assert.Contains("Opening https://docs.example/privacy-policy", Host.Run("click privacy"));

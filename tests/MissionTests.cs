@@ -20,7 +20,7 @@ public class MissionTests
     }
 
     [Fact]
-    public void E1_ObjectivesFollowOneAnotherAndTheLastWins()
+    public void ObjectivesFollowOneAnotherAndTheLastWins()
     {
         Assert.Contains("Objective1: Find the gun\n", GameplayTests.Play(1));
         Assert.Equal(0, PlayerPrefs.GetInt("UnlockWeaponNo2"));
@@ -38,7 +38,7 @@ public class MissionTests
     }
 
     [Fact]
-    public void E2_ZombieMissionsSpawnCountAndWin()
+    public void ZombieMissionsSpawnCountAndWin()
     {
         GameplayTests.Play(14);
         Assert.Null(GameObject.Find("Timer"));
@@ -69,7 +69,7 @@ public class MissionTests
     }
 
     [Fact]
-    public void E3_BossBarFollowsTheBossHitPoints()
+    public void BossBarFollowsTheBossHitPoints()
     {
         GameplayTests.Play(15);
         Host.Run("aim Boss");
@@ -78,7 +78,7 @@ public class MissionTests
     }
 
     [Fact]
-    public void E4_BriefingTypesItsMessageLetterByLetter()
+    public void BriefingTypesItsMessageLetterByLetter()
     {
         GameplayTests.Play(12);
         const string message = "Survive until the time runs out.";
@@ -91,7 +91,7 @@ public class MissionTests
     }
 
     [Fact]
-    public void E5_EffectsMoveHideAndCount()
+    public void EffectsMoveHideAndCount()
     {
         Assert.Contains("Map: at (0.00, 0.00, 0.00), turned", Host.Run("wait 0.1"));
         GameplayTests.Play(1);
@@ -127,7 +127,7 @@ public class MissionTests
     }
 
     [Fact]
-    public void E6_PathsAreFollowedAndLoopWhenSet()
+    public void PathsAreFollowedAndLoopWhenSet()
     {
         Assert.Equal(GameObject.Find("BannerPath").transform.Find("point1").position, GameObject.Find("banner").transform.position);
         Host.Run("wait 5");
